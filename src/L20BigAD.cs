@@ -1,0 +1,11 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Pop-up for level 20 with no behaviour beyond PopBase.
+/// </summary>
+public class L20BigAD : PopBase
+{
+
+}
