@@ -199,7 +199,7 @@ public class L2Phone : PopBase
         // share slot 1.
         var img_Temp = new Image[3];
         //清晰效果
-        m_LevelNow.Failed(delay: 3);
+        m_LevelNow.Failed(delayTime: 3);
         var seq = DOTween.Sequence();
         seq.AppendCallback(delegate
         {
@@ -236,7 +236,7 @@ public class L2Phone : PopBase
     public void OnButtonOverClick()
     {
         //清晰效果
-        m_LevelNow.Failed(delay: 3.5f);
+        m_LevelNow.Failed(delayTime: 3.5f);
 
         var seq = DOTween.Sequence();
         seq.AppendCallback(delegate
@@ -369,7 +369,7 @@ public class L2Phone : PopBase
             //获得ACh
             m_LevelNow.GetAchieve(0);
 
-            m_LevelNow.Success(time: 4);
+            m_LevelNow.Success(delayTime: 4);
         }
         //碎卡
         else
@@ -385,7 +385,7 @@ public class L2Phone : PopBase
             {
                 img_SSR.gameObject.SetActive(true);
             });
-            m_LevelNow.Failed(delay: 2);
+            m_LevelNow.Failed(delayTime: 2);
         }
     }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Framework;
 
 //功 能：枪战关卡
 
@@ -102,7 +101,7 @@ public class Level10 : LevelBase
 
                 GetAchieve(0);
 
-                Success(time: 3);
+                Success(delayTime: 3);
             }
             else
             {
@@ -176,7 +175,7 @@ public class Level10 : LevelBase
                     //获得Ach
                     GetAchieve(2);
 
-                    Failed(delay: 2);
+                    Failed(delayTime: 2);
                 }
             }
         }

@@ -65,12 +65,12 @@ public class Level11 : LevelBase {
                     plate.DOPause();
                     plate.GetComponent<Animator>().SetBool("isPlate", true);
                     GetAchieve(2);
-                    Failed(complete: 1);
+                    Failed(delayTime: 1);
                 } else {
                     Saucer.GetComponent<DOTweenPath>().DOPause();
                     Saucer.GetComponent<Animator>().SetBool("isFire", true);
                     GetAchieve(1);
-                    Failed(complete: 1);
+                    Failed(delayTime: 1);
                 }
             } else {
                 SoundManager.Instance.PlayEffect(SoundName.effect_gun, loop: false);
@@ -97,7 +97,7 @@ public class Level11 : LevelBase {
                         img_CoachCompliment.gameObject.SetActive(true);
                     });
                     GetAchieve(1);
-                    Failed(complete: 1);
+                    Failed(delayTime: 1);
                 }
             }
         }

@@ -118,7 +118,7 @@ public class Level12 : LevelBase {
             } else {
                 GetAchieve(2);
             }
-            Failed(complete: 1.5f);
+            Failed(delayTime: 1.5f);
         }
     }
 }

@@ -80,7 +80,7 @@ public class Level13 : LevelBase {
                         img_RoleStand.gameObject.SetActive(true);
                     });
                 GetAchieve(2);
-                Failed(complete: 1.5f);
+                Failed(delayTime: 1.5f);
             }
         } else {
             img_FlyingBall.gameObject.SetActive(true);
@@ -99,7 +99,7 @@ public class Level13 : LevelBase {
                 });
             // No pit at all gives achievement 1.
             GetAchieve(1);
-            Failed(complete: 1.5f);
+            Failed(delayTime: 1.5f);
         }
     
     }

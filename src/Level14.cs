@@ -86,7 +86,7 @@ public class Level14 : LevelBase {
                         img_RolePlay.gameObject.SetActive(false);
                     });
                 GetAchieve(1);
-                Failed(complete: 1);
+                Failed(delayTime: 1);
             }
         } else {
             // Without the summon the ball takes the standard bounce route to the keeper, and the
@@ -104,7 +104,7 @@ public class Level14 : LevelBase {
                     img_RoleHelpless.gameObject.SetActive(true);
                 });
             GetAchieve(2);
-            Failed(complete: 1.5f);
+            Failed(delayTime: 1.5f);
         }
     }
 }

@@ -166,6 +166,6 @@ public class Level2 : LevelBase
                 L2Phone.instance.img_CardFire.gameObject.SetActive(false);
             });
         GetAchieve(1);
-        Failed(0, 0, delay: 1.5f);
+        Failed(0, 0, delayTime: 1.5f);
     }
 }

@@ -48,13 +48,13 @@ public class Level20 : LevelBase
         sequence.Append(thimbleInHand.DOLocalMove(goodsPosition[index], 1).SetEase(Ease.Linear));
 
         GetAchieve(1);
-        Failed(0, 0, delay: 2);
+        Failed(0, 0, delayTime: 2);
     }
     public void UseThimble2()
     {
         m_WindowBag.DeleteItem("L20Thimble2");
         GetAchieve(0);
-        Success(1, 1, delay: 3);
+        Success(1, 1, delayTime: 3);
         DOTween.Sequence()
             .AppendCallback(() =>
             {

@@ -1,0 +1,9 @@
+namespace Coffee.UIExtensions
+{
+    /// <summary>
+    /// The texture that IParameterTexture hands out.
+    /// </summary>
+    public class ParameterTexture
+    {
+    }
+}
