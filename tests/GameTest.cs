@@ -43,6 +43,16 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// Opens the level and ends it at once in a win.
+    /// </summary>
+    protected static void Win(int index = 3)
+    {
+        Game.OpenLevel(index);
+        Game.m_LevelNow.Success();
+        Wait(0.1f);
+    }
+
+    /// <summary>
     /// Gets the BagPop item and taps it, which opens its pop-up.
     /// </summary>
     protected static T OpenPop<T>() where T : PopBase

@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): no ad network is here, so no placement is
-// ready unless a test marks it with SetReady; Show then reports the result the test set.
+// ready unless a test marks it with SetReady; Show then reports the result the test set, on the
+// next frame, once the ad would have played.
 using System;
 using System.Collections.Generic;
 
@@ -36,7 +37,10 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions options)
         {
-            options.resultCallback(m_Ready[placementId]);
+            ShowResult result = m_Ready[placementId];
+            GameObject player = new GameObject("[Ad]");
+            player.hideFlags = HideFlags.HideInHierarchy;
+            player.AddComponent<AdPlayer>().m_Finish = () => options.resultCallback(result);
         }
 
         /// <summary>
@@ -45,6 +49,20 @@ namespace UnityEngine.Advertisements
         public static void SetReady(string placementId, ShowResult result)
         {
             m_Ready[placementId] = result;
+        }
+    }
+
+    /// <summary>
+    /// The ad being played: it reports its result on its first frame and goes.
+    /// </summary>
+    class AdPlayer : MonoBehaviour
+    {
+        internal Action m_Finish;
+
+        void Update()
+        {
+            Destroy(gameObject);
+            m_Finish();
         }
     }
 }
