@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => bools[name] = value;
 
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-
         internal override void CopyFrom(Component source)
         {
             base.CopyFrom(source);

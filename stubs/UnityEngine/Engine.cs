@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
@@ -43,7 +42,7 @@ namespace UnityEngine
             roots.Clear();
             pendingDestroy.Clear();
             coroutines.Clear();
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0;
+            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             networkReachable = true;
@@ -76,8 +75,6 @@ namespace UnityEngine
             }
         }
 
-        public static void SetMousePosition(Vector3 screenPoint) => mousePosition = screenPoint;
-
         /// <summary>Input.GetMouseButtonUp(0) is true during the next RunFrame only.</summary>
         public static void ReleasePointer() => releasePending = true;
 
@@ -91,7 +88,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += seconds;
             Time.realtimeSinceStartup += seconds;
             mouseUp = releasePending;
             releasePending = false;

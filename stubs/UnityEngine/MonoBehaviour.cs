@@ -26,8 +26,6 @@ namespace UnityEngine
 
         /// <summary>Stops the coroutines that were started by that name.</summary>
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class YieldInstruction

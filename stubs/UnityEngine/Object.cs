@@ -8,9 +8,6 @@ namespace UnityEngine
     {
         None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 52,
-        HideAndDontSave = 61,
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -76,8 +73,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is null ? destroyed : other is Object o && this == o;
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-
-        public override string ToString() => name + " (" + GetType().FullName + ")";
     }
 
     public abstract class Component : Object

@@ -73,7 +73,5 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("[Debug] " + (message ?? "Null"));
-
-        public static void LogError(object message) => Engine.Print("[Error] " + (message ?? "Null"));
     }
 }

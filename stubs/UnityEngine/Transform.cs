@@ -27,8 +27,6 @@ namespace UnityEngine
             set => localRotation = m_Parent is null ? value : m_Parent.rotation.Inverse() * value;
         }
 
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
@@ -118,8 +116,6 @@ namespace UnityEngine
             }
             return list;
         }
-
-        public int GetSiblingIndex() => Siblings().FindIndex(t => ReferenceEquals(t, this));
 
         public void SetSiblingIndex(int index)
         {
