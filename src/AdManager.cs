@@ -162,9 +162,9 @@ public class AdManager : MonoBehaviour
                 }
                 else
                 {
-                    // Back online, retry delays drop to 0; doubling then stays at 0, so later
-                    // failures retry at once.
-                    m_ByteDanceBannerDelayTime = m_ByteDanceRewardDelayTime = m_ByteDanceVideoDelayTime = 0;
+                    // Back online, retry delays start again at 3 s, so the back-off runs from
+                    // its start.
+                    m_ByteDanceBannerDelayTime = m_ByteDanceRewardDelayTime = m_ByteDanceVideoDelayTime = 3;
                     return;
                 }
             }

@@ -8,6 +8,15 @@ public class AdTests : GameTest
 {
     int Loads(string ad) => Regex.Matches(m_Log.ToString(), @"\[ByteDance\] " + ad + " ").Count;
 
+    /// <summary>
+    /// Waits the seconds, then asserts how many banner loads have been asked for by then.
+    /// </summary>
+    void AssertBannerLoadsAfter(float seconds, int loads)
+    {
+        Wait(seconds);
+        Assert.Equal(loads, Loads("LoadBanner"));
+    }
+
     [Fact]
     public void TheResultWindowShowsTheBannerAndHidesItOnClose()
     {
@@ -52,24 +61,35 @@ public class AdTests : GameTest
     public void AFailedLoadIsRetriedWithADelayThatDoubles()
     {
         Assert.Equal(1, Loads("LoadBanner"));
-        Wait(2.9f);
-        Assert.Equal(1, Loads("LoadBanner"));
-        Wait(0.2f);
-        Assert.Equal(2, Loads("LoadBanner"));
-        Wait(5.8f);
-        Assert.Equal(2, Loads("LoadBanner"));
-        Wait(0.2f);
-        Assert.Equal(3, Loads("LoadBanner"));
+        AssertBannerLoadsAfter(2.9f, 1);
+        AssertBannerLoadsAfter(0.2f, 2);
+        AssertBannerLoadsAfter(5.8f, 2);
+        AssertBannerLoadsAfter(0.2f, 3);
         Assert.Equal(3, Loads("LoadRewardVideo"));
         Assert.Equal(3, Loads("LoadInterVideo"));
+    }
+
+    [Fact]
+    public void WithTheNetworkBackTheRetriesStartAgainAt3Seconds()
+    {
+        AssertBannerLoadsAfter(3.1f, 2);
+        Game.OpenLevel(2);
+        Engine.SetNetwork(false);
+        Wait(0.1f);
+        Engine.SetNetwork(true);
+        WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+        AssertBannerLoadsAfter(5.9f, 3);
+        AssertBannerLoadsAfter(2.9f, 3);
+        AssertBannerLoadsAfter(0.2f, 4);
+        AssertBannerLoadsAfter(5.8f, 4);
+        AssertBannerLoadsAfter(0.2f, 5);
     }
 
     [Fact]
     public void RetriesGoOnInRealTimeWhileTheGameStandsStill()
     {
         Time.timeScale = 0;
-        Wait(3.1f);
-        Assert.Equal(2, Loads("LoadBanner"));
+        AssertBannerLoadsAfter(3.1f, 2);
     }
 
     [Fact]
