@@ -1,10 +1,11 @@
 using System;
 using System.Collections;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// A level: its recipes, its step, its achievements and its end, which opens the result window
-/// after a delay unless the level has been closed meanwhile.
+/// A level: its recipes, its step, its achievements and its end, which stops the time limit and
+/// opens the result window after a delay unless the level has been closed meanwhile.
 /// </summary>
 public class LevelBase : MonoBehaviour
 {
@@ -29,11 +30,13 @@ public class LevelBase : MonoBehaviour
 
     public void Success(int score = 1, int star = 1, float delayTime = 0, Action callback = null)
     {
+        m_WindowGame.m_PointerTrans.DOKill();
         StartCoroutine(ShowResult(1, score, star, delayTime, callback));
     }
 
     public void Failed(int score = 0, int star = 0, float delayTime = 0, Action callback = null)
     {
+        m_WindowGame.m_PointerTrans.DOKill();
         StartCoroutine(ShowResult(0, score, star, delayTime, callback));
     }
 

@@ -52,6 +52,20 @@ public class TimeLimitTests : GameTest
     }
 
     [Fact]
+    public void ALevelWonJustBeforeItsTimeRunsOutShowsItsWinAndNoTimeOut()
+    {
+        var level = OpenLevel<Level4>(4);
+        Wait(AppConst.LevelTime - 1);
+        Bag.GetItem("L4TorchLight", false);
+        for (int i = 0; i < 3; i++) level.HasDrinkNumber();
+        level.CheckDown();
+        AssertWin(4, 2.5f);
+        Wait(2);
+        Assert.Equal(1, Shown());
+        Assert.False(Achieved(4, 2));
+    }
+
+    [Fact]
     public void AnEndedLevelLeavesNoTimeLimitBehind()
     {
         OpenLevel<Level25>(25).ClickBG();
