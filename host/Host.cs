@@ -21,16 +21,25 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#")) continue;
-            try
-            {
-                Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine("cannot " + line + ": " + (e.InnerException ?? e).Message);
-            }
+            Command(line);
+        }
+    }
+
+    /// <summary>
+    /// Runs one command line; blank lines and lines starting with # are skipped, and a command
+    /// that cannot be done prints why.
+    /// </summary>
+    public static void Command(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return;
+        try
+        {
+            Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("cannot " + line + ": " + (e.InnerException ?? e).Message);
         }
     }
 
@@ -81,6 +90,12 @@ public static class Host
             case "set":
                 Set(Find(args[0]), args[1], args.Skip(2).ToArray());
                 break;
+            case "active":
+                Find(args[0]).SetActive(args[1] == "on");
+                break;
+            case "recipe":
+                Recipe(args);
+                break;
             case "network":
                 Engine.SetNetwork(args[0] == "on");
                 break;
@@ -103,14 +118,19 @@ public static class Host
     {
         var component = ActiveObjects().SelectMany(go => go.GetComponents<Component>())
             .FirstOrDefault(c => c.GetType().Name == typeName) ?? throw new ArgumentException("no active " + typeName);
+        // The command line gives no callback: each Action parameter gets one that prints a line.
+        Action callback = () => Console.WriteLine("[callback] " + typeName + "." + methodName);
         foreach (var method in component.GetType().GetMethods().Where(m => m.Name == methodName))
         {
             var parameters = method.GetParameters();
-            if (args.Length > parameters.Length || parameters.Skip(args.Length).Any(p => !p.IsOptional)) continue;
+            var given = parameters.Where(p => p.ParameterType != typeof(Action)).ToList();
+            if (args.Length > given.Count || given.Skip(args.Length).Any(p => !p.IsOptional)) continue;
             object[] values;
+            int next = 0;
             try
             {
-                values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+                values = parameters.Select(p => p.ParameterType == typeof(Action) ? callback
+                    : next < args.Length ? Convert(args[next++], p.ParameterType) : p.DefaultValue).ToArray();
             }
             catch (Exception)
             {
@@ -124,6 +144,7 @@ public static class Host
 
     static void Tap(GameObject go)
     {
+        if (go.GetComponents<Graphic>().Any(g => !g.raycastTarget)) throw new ArgumentException("it takes no clicks");
         var button = go.GetComponents<Button>().FirstOrDefault();
         if (button != null)
         {
@@ -131,6 +152,18 @@ public static class Host
             return;
         }
         Handler<IPointerClickHandler>(go).OnPointerClick(new PointerEventData());
+    }
+
+    /// <summary>
+    /// Gives the open level's scene a recipe: ITEM... = RESULT, every input used up.
+    /// </summary>
+    static void Recipe(string[] args)
+    {
+        int equals = Array.IndexOf(args, "=");
+        if (equals < 1 || equals != args.Length - 2) throw new ArgumentException("give ITEM... = RESULT");
+        var level = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game).m_LevelNow ?? throw new ArgumentException("no level is open");
+        var recipe = new CombinationInfo { m_ItemName = args.Take(equals).ToArray(), m_Destroy = Enumerable.Repeat(true, equals).ToArray(), m_CombinationItemName = args[equals + 1] };
+        level.m_Combinations = level.m_Combinations.Append(recipe).ToArray();
     }
 
     static T Handler<T>(GameObject go) where T : class

@@ -36,6 +36,8 @@ public class ResultWindowTests : GameTest
         Game.m_LevelNow.Failed();
         Wait(0.1f);
         Assert.Equal(0, Shown());
+        Assert.Single(Result.m_FailSuccessGos, go => go.activeSelf);
+        Assert.Single(Result.m_AnimGos, go => go.activeSelf);
         Assert.InRange(FirstCharacter("Failed").anchoredPosition.y, 1, 499);
         Assert.Equal("", Saved("PassLevelCount"));
     }
