@@ -126,6 +126,7 @@ public class Level10 : LevelBase
                 canFire = false;
                 //开枪次数自增
                 shotTimes++;
+                var roleSprite = img_Role.sprite;
                 //开枪火焰
                 if (Saucer.localPosition.x >= 100)
                 {
@@ -154,7 +155,7 @@ public class Level10 : LevelBase
                   })
                 .InsertCallback(2, delegate
                  {
-                     img_Role.sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "RoleFire1");
+                     img_Role.sprite = roleSprite;
                      Saucer.GetComponent<Animator>().SetBool("isFire", false);
                      Saucer.GetComponent<Image>().color = new Color(255, 255, 255, 255);
                      Saucer.GetComponent<DOTweenPath>().DORestart();

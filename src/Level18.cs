@@ -14,6 +14,7 @@ public class Level18 : LevelBase
 {
     bool isFinish;
     bool isGetRoleDice;
+    bool isSuccess;
     public Image img_Equipment;
     public Image img_RoleDice;
     public Image img_RolePolishedDice;
@@ -52,6 +53,7 @@ public class Level18 : LevelBase
                     img_Equipment.DOFade(0, 1.2f);
                     img_Equipment.transform.DOLocalMove(new Vector3(20, -220, 0), 1);
                     img_Equipment.transform.DOScale(Vector3.zero, 1.2f);
+                    isSuccess = true;
                     GetAchieve(0);
                     Success(1, 1, 4);
                 }
@@ -92,8 +94,8 @@ public class Level18 : LevelBase
     }
 
     /// <summary>
-    /// The polished dice can be used before or during a roll; whichever check runs later awards the
-    /// win.
+    /// The polished dice can be used before or during a roll; the first check that finds it finished
+    /// with no roll running awards the win.
     /// </summary>
     public void UsePolishedDice()
     {
@@ -112,9 +114,9 @@ public class Level18 : LevelBase
             InsertCallback(2f, () =>
             {
                 // The teammate dice is non-clickable both before Throw and after the 4s stop, so
-                // this wins unless a roll is still running. During a roll, the 4s check decides
-                // instead.
-                if (!img_TeammateDice.raycastTarget)
+                // this wins unless a roll is still running or the roll's 4s check has already won.
+                // During a roll, the 4s check decides instead.
+                if (!img_TeammateDice.raycastTarget && !isSuccess)
                 {
                     img_Equipment.DOFade(0, 1.2f);
                     img_Equipment.transform.DOLocalMove(new Vector3(20, -220, 0), 1);

@@ -19,8 +19,7 @@ public class Level21 : LevelBase
     {
         base.Init();
         m_WindowBag.GetItem("L20Coin");
-        // Start positions of every scratch area. ClickScratchStall consumes this list, so it has
-        // to be rebuilt here.
+        // Start positions of every scratch area. ClickScratchStall draws from a copy of this list.
         scratchPos = new List<Vector3>();
         for (int i = 0; i < scratchArea.Length; i++)
         {
@@ -32,14 +31,14 @@ public class Level21 : LevelBase
     {
         if (img_RoleWithWhiteEyes.gameObject.activeSelf)
         {
-            // Shuffles the scratch areas by drawing each start position once without replacement.
-            // The list is emptied, so a second call in the same level would leave Random.Range(0,
-            // 0) returning 0 and the index call would throw.
+            // Shuffles the scratch areas by drawing each start position once without replacement,
+            // from a copy so that a second click shuffles again.
+            var pos = new List<Vector3>(scratchPos);
             for (int i = 0; i < scratchArea.Length; i++)
             {
-                int rand = Random.Range(0, scratchPos.Count);
-                scratchArea[i].localPosition = scratchPos[rand];
-                scratchPos.RemoveRange(rand, 1);
+                int rand = Random.Range(0, pos.Count);
+                scratchArea[i].localPosition = pos[rand];
+                pos.RemoveRange(rand, 1);
             }
             img_Scratch2.gameObject.SetActive(true);
         }

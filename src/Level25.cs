@@ -174,8 +174,8 @@ public class Level25 : LevelBase
         }
         else
         {
-            // isWithCrown is only cleared one second after ClickRole starts, so firing during that
-            // fade still takes the crown ending.
+            // ClickRole clears isWithCrown at once, so firing during the crown's fade takes the
+            // ending without it.
             if (isWithCrown)
             {
                 sequence.InsertCallback(4f, () =>
@@ -348,11 +348,11 @@ public class Level25 : LevelBase
         DOTween.Sequence().
             InsertCallback(0, () =>
             {
-                // The crown flag changes only at 1s, when this fade ends.
+                // The crown flag changes at once, as this fade starts.
                 roleSit.GetChild(0).GetComponent<Image>().DOFade(0, 1);
                 roleSit.GetChild(1).GetComponent<Image>().DOFade(0, 1);
             }).
-            InsertCallback(1, () =>
+            InsertCallback(0, () =>
             { isWithCrown = false; });
     }
 

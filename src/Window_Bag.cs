@@ -268,6 +268,11 @@ public class Window_Bag : WindowBase
     {
         if (m_SelectedItem != null)
         {
+            // As in DeleteItem, a drag is ended first so its floating icon goes back to the pool.
+            if (m_IsDragItemNow)
+            {
+                DragEnd();
+            }
             m_SelectedItem.UnSelect();
         }
         while (m_BusyItems.Count > 0)

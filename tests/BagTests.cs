@@ -71,6 +71,18 @@ public class BagTests : GameTest
     }
 
     [Fact]
+    public void OpeningALevelWhileDraggingEndsTheDrag()
+    {
+        Bag.GetItem("L3Coke", false);
+        Slot("L3Coke").OnBeginDrag(new PointerEventData());
+        Game.OpenLevel(4);
+        Assert.False(Bag.m_IsDragItemNow);
+        Engine.ReleasePointer();
+        Wait(Host.FrameTime);
+        Assert.DoesNotContain("Exception", m_Log.ToString());
+    }
+
+    [Fact]
     public void ARecipeCombinesOnceAllItsItemsAreInTheBag()
     {
         Game.m_LevelNow.m_Combinations = new[]

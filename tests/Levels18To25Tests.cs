@@ -13,6 +13,18 @@ public class Level18Tests : GameTest
     }
 
     [Fact]
+    public void PolishedDiceUsedLateInTheRollWinsOnceAtTheStop()
+    {
+        var level = OpenLevel<Level18>(18);
+        level.GetRoleDice();
+        level.Throw();
+        Wait(2.5f);
+        level.UsePolishedDice();
+        // the stop at 4 s wins, with 4 s to the result; its own check at 4.5 s adds no second win
+        AssertWin(18, 5.5f);
+    }
+
+    [Fact]
     public void PolishedDiceUsedAfterTheRollWinsAtItsOwnCheck()
     {
         var level = OpenLevel<Level18>(18);

@@ -71,6 +71,16 @@ public class Level10Tests : GameTest
     }
 
     [Fact]
+    public void ANormalShotShowsTheFiringPoseFor2Seconds()
+    {
+        var pose = level.img_Role.sprite;
+        Fire();
+        Assert.Equal("RoleFire1", level.img_Role.sprite.name);
+        Wait(2.1f);
+        Assert.Same(pose, level.img_Role.sprite);
+    }
+
+    [Fact]
     public void ThreeNormalShotsFailWithAchievement2()
     {
         Fire();
