@@ -10,7 +10,7 @@ public class L2Phone : PopBase
 {
     /// <summary>
     /// isStart is true only while a long press is being timed; Update clears it once the press has
-    /// lasted longer than ping seconds.
+    /// lasted longer than longPressTime seconds.
     /// </summary>
     bool isStart;
     /// <summary>
@@ -23,12 +23,12 @@ public class L2Phone : PopBase
     /// Long-press threshold in seconds; a value of zero or below turns off long-press detection in
     /// Update.
     /// </summary>
-    float ping = 1;
+    float longPressTime = 1;
     /// <summary>
     /// Pool of fault pop-ups that is reused round-robin; each image is dequeued and then enqueued
     /// again, so the count never drops.
     /// </summary>
-    Queue<Image> que = new Queue<Image>();
+    Queue<Image> faultBouncedQueue = new Queue<Image>();
 
     //卸载提示框
     public Transform img_UninstallBG;
@@ -120,7 +120,7 @@ public class L2Phone : PopBase
         // Expects faultBounced to hold at least 20 images, or this loop throws an index error.
         for (int i = 0; i < 20; i++)
         {
-            que.Enqueue(faultBounced[i]);
+            faultBouncedQueue.Enqueue(faultBounced[i]);
         }
     }
 
@@ -203,12 +203,12 @@ public class L2Phone : PopBase
         var seq = DOTween.Sequence();
         seq.AppendCallback(delegate
         {
-            img_Temp[0] = que.Dequeue();
+            img_Temp[0] = faultBouncedQueue.Dequeue();
             img_Temp[0].gameObject.SetActive(true);
             SoundManager.Instance.PlayEffect(SoundName.effect_faultBounced);
             img_Temp[0].transform.
             DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.5f);
-            que.Enqueue(img_Temp[0]);
+            faultBouncedQueue.Enqueue(img_Temp[0]);
         });
         for (int i = 1; i < 20; i++)
         {
@@ -221,11 +221,11 @@ public class L2Phone : PopBase
             // Pop-up i appears at 1.5 + 0.1·i s, for example i = 19 at 3.4 s.
             seq.InsertCallback(1.5f + i * 0.1f, delegate
             {
-                img_Temp[index % 3] = que.Dequeue();
+                img_Temp[index % 3] = faultBouncedQueue.Dequeue();
                 img_Temp[index % 3].transform.transform.localPosition = localPos;
                 img_Temp[index % 3].gameObject.SetActive(true);
                 img_Temp[index % 3].transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 1);
-                que.Enqueue(img_Temp[index % 3]);
+                faultBouncedQueue.Enqueue(img_Temp[index % 3]);
             });
         }
     }
@@ -288,8 +288,8 @@ public class L2Phone : PopBase
 
         // The icon shrinks and spins two full turns over 1 s, then is turned off after the 1 s
         // interval.
-        var seg = DOTween.Sequence();
-        seg.AppendCallback(delegate
+        var seq = DOTween.Sequence();
+        seq.AppendCallback(delegate
         {
             btn.transform.DOScale(0, 1);
             btn.transform.DORotate(new Vector3(0, 0, 720), 1, RotateMode.WorldAxisAdd);
@@ -460,11 +460,11 @@ public class L2Phone : PopBase
 
     void Update()
     {
-        if (isStart && ping > 0)
+        if (isStart && longPressTime > 0)
         {
-            // For example, a press at t = 5.0 with ping = 1 fires on the first frame after t =
-            // 6.0.
-            if (lastTime > 0 && Time.time - lastTime > ping)
+            // For example, a press at t = 5.0 with longPressTime = 1 fires on the first frame
+            // after t = 6.0.
+            if (lastTime > 0 && Time.time - lastTime > longPressTime)
             {
                 if (isPressApp)
                 {

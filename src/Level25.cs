@@ -19,7 +19,7 @@ public class Level25 : LevelBase
     /// <summary>
     /// 角色是否仍在酣睡
     /// </summary>
-    private bool isSeelp = true;
+    private bool isSleep = true;
     /// <summary>
     /// 地面背景
     /// </summary>
@@ -152,7 +152,7 @@ public class Level25 : LevelBase
           });
         // Three outcomes: still asleep is a loss with achievement 1, awake with crown is the win
         // ending, and awake without crown is a loss with achievement 2.
-        if (isSeelp)
+        if (isSleep)
         {
             // The result window is scheduled at 4s, while the floor-break callback fires at 5.5s
             // on the same timeline.
@@ -333,7 +333,7 @@ public class Level25 : LevelBase
 
                 roleSleep.SetActive(false);
                 roleSit.gameObject.SetActive(true);
-                isSeelp = false;
+                isSleep = false;
                 // Resets m_StepNow as the role wakes.
                 m_StepNow = 0;
             });

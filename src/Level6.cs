@@ -25,7 +25,7 @@ public class Level6 : LevelBase
     public Animator role;
     public Animator friend;
 
-    int ClickTree;
+    int clickTreeTimes;
 
     public override void Init()
     {
@@ -40,8 +40,8 @@ public class Level6 : LevelBase
         img_Tree.transform.DOShakePosition(0.2f, 10f, 100, 90f, false, true).Play();
         // Counts taps on the tree; the apple is granted on exactly the third tap, and later taps
         // only shake it because the raycast is turned off.
-        ClickTree++;
-        if (ClickTree == 3)
+        clickTreeTimes++;
+        if (clickTreeTimes == 3)
         {
             WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem("L6Apple");
             img_Tree.raycastTarget = false;

@@ -21,7 +21,7 @@ public class Window_Bag : WindowBase
     public bool m_IsDragItemNow { get; private set; }
     private Image m_DragFloating;
     private Tweener m_OpenTweener;
-    private Window_Game m_WidnowGame;
+    private Window_Game m_WindowGame;
     public override void Init()
     {
         base.Init();
@@ -32,7 +32,7 @@ public class Window_Bag : WindowBase
         // autokill is off so Restart can replay it on every open.
         m_OpenTweener = m_FullScreenSizeTrans[0].DOAnchorPosY(-1000, 0.5f).From()
             .SetEase(Ease.OutBack).SetAutoKill(false).Pause();
-        m_WidnowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
+        m_WindowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
     }
 
     public override void OnOpen()
@@ -119,7 +119,7 @@ public class Window_Bag : WindowBase
             {
                 if (m_SelectedItem.m_Info.m_ItemType == ItemType.BagPop)
                 {
-                    m_WidnowGame.ClosePop(m_SelectedItem.m_Info.m_ItemName);
+                    m_WindowGame.ClosePop(m_SelectedItem.m_Info.m_ItemName);
                 }
                 m_SelectedItem = null;
                 m_BagText.text = string.Empty;
@@ -174,7 +174,7 @@ public class Window_Bag : WindowBase
         {
             if (deleteItem.m_Info.m_ItemType == ItemType.BagPop)
             {
-                m_WidnowGame.ClosePop(ItemName);
+                m_WindowGame.ClosePop(ItemName);
             }
             // A drag is ended before the deselect so DragEnd still has a selected item to show.
             if (m_SelectedItem == deleteItem)
@@ -222,21 +222,21 @@ public class Window_Bag : WindowBase
     public void Combination(string itemName)
     {
         //判断合成
-        if (m_WidnowGame.m_LevelNow == null)
+        if (m_WindowGame.m_LevelNow == null)
         {
             return;
         }
-        for(int i = 0; i < m_WidnowGame.m_LevelNow.m_Combinations.Length; i++)
+        for(int i = 0; i < m_WindowGame.m_LevelNow.m_Combinations.Length; i++)
         {
-            for(int j = 0; j < m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; j++)
+            for(int j = 0; j < m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; j++)
             {
 
-                if (m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName[j].Equals(itemName))
+                if (m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName[j].Equals(itemName))
                 {
                     var isComplete = true;
-                    for (int k = 0; k < m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; k++)
+                    for (int k = 0; k < m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; k++)
                     {
-                        isComplete &= HasItem(m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName[k]);
+                        isComplete &= HasItem(m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName[k]);
                     }
 
                     if (!isComplete)
@@ -245,17 +245,17 @@ public class Window_Bag : WindowBase
                         break;
                     }
 
-                    for (int k = 0; k < m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; k++)
+                    for (int k = 0; k < m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName.Length; k++)
                     {
-                        if (m_WidnowGame.m_LevelNow.m_Combinations[i].m_Destroy[k])
+                        if (m_WindowGame.m_LevelNow.m_Combinations[i].m_Destroy[k])
                         {
-                            DeleteItem(m_WidnowGame.m_LevelNow.m_Combinations[i].m_ItemName[k]);
+                            DeleteItem(m_WindowGame.m_LevelNow.m_Combinations[i].m_ItemName[k]);
                         }
                     }
 
                     // The result is added without floating, so it runs Combination again and
                     // recipes can chain.
-                    GetItem(m_WidnowGame.m_LevelNow.m_Combinations[i].m_CombinationItemName, false);
+                    GetItem(m_WindowGame.m_LevelNow.m_Combinations[i].m_CombinationItemName, false);
                     SoundManager.Instance.PlayEffect(SoundName.effect_uiclick);
 
                 }
@@ -349,6 +349,6 @@ public class Window_Bag : WindowBase
 
     private void OpenBagPop(ItemInfo info)
     {
-        m_WidnowGame.OpenPop<PopBase>(info.m_ItemName);
+        m_WindowGame.OpenPop<PopBase>(info.m_ItemName);
     }
 }
