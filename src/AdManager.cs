@@ -145,7 +145,7 @@ public class AdManager : MonoBehaviour
         }
 
         //如果没网就一直检测，有网立马显示内容
-        if (Application.internetReachability == UnityEngine.NetworkReachability.NotReachable && (GameDataManager.GetSerializeData(AppConst.GameGlobalFile, AppConst.KeyLevelNow, "").ToInt()) >= 2)
+        if (Application.internetReachability == NetworkReachability.NotReachable && GameDataManager.GetSerializeData(AppConst.GameGlobalFile, AppConst.KeyLevelNow, "").ToInt() >= 2)
         {
             Window_CW window_CW = WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW);
             if (window_CW != null && window_CW.gameObject.activeInHierarchy)
@@ -179,15 +179,11 @@ public class AdManager : MonoBehaviour
     {
         ByteDanceManager.Init(AppConst.ByteDanceAppID);
 
-        int m_EditorScreenWidth;
-        int m_EditorScreenHeight;
-        const int m_IdealWidth = 720, m_IdealHeight = 600;
+        const int idealWidth = 720, idealHeight = 600;
         // Uses the shorter screen side in inches; a dpi of 0 gives an infinite or undefined size.
         float minScreenLength = Mathf.Min(Screen.width / Screen.dpi, Screen.height / Screen.dpi);
-        m_EditorScreenWidth = (int)(m_IdealWidth / minScreenLength);
         // Example: short side 3 in gives 240 × 200.
-        m_EditorScreenHeight = (int)(m_IdealHeight / minScreenLength);
-        m_ByteDanceBannerSize = new Vector2(m_EditorScreenWidth, m_EditorScreenHeight);
+        m_ByteDanceBannerSize = new Vector2((int)(idealWidth / minScreenLength), (int)(idealHeight / minScreenLength));
 
         LoadByteDanceAD();                     //加载字节广告
         Advertisement.Initialize(AppConst.UnityAdId);   //unity广告初始化

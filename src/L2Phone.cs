@@ -222,7 +222,7 @@ public class L2Phone : PopBase
             seq.InsertCallback(1.5f + i * 0.1f, delegate
             {
                 img_Temp[index % 3] = faultBouncedQueue.Dequeue();
-                img_Temp[index % 3].transform.transform.localPosition = localPos;
+                img_Temp[index % 3].transform.localPosition = localPos;
                 img_Temp[index % 3].gameObject.SetActive(true);
                 img_Temp[index % 3].transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 1);
                 faultBouncedQueue.Enqueue(img_Temp[index % 3]);

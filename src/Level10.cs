@@ -166,8 +166,8 @@ public class Level10 : LevelBase
                     var seq2 = DOTween.Sequence();
                     seq2.InsertCallback(2, delegate
                      {
-                         coach[1].gameObject.SetActive(false);
-                         coach[3].gameObject.SetActive(true);
+                         coach[1].SetActive(false);
+                         coach[3].SetActive(true);
                      });
 
                     Saucer.GetComponent<DOTweenPath>().DOKill();

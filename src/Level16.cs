@@ -85,7 +85,7 @@ public class Level16 : LevelBase
         img_Shoot.gameObject.SetActive(true);
         img_Ready.gameObject.SetActive(false);
 
-        ball.transform.DOLocalRotate(new Vector3(0, 0, 1080), 3, RotateMode.WorldAxisAdd).SetEase(Ease.Linear);
+        ball.DOLocalRotate(new Vector3(0, 0, 1080), 3, RotateMode.WorldAxisAdd).SetEase(Ease.Linear);
         DOTween.Sequence()
         .Append(ball.DOLocalJump(new Vector2(120, 120), 400, 0, 1f, false).SetEase(Ease.Linear))
         .Append(ball.DOShakePosition(1, 40, 100).SetEase(Ease.Linear))

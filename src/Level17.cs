@@ -116,7 +116,7 @@ public class Level17 : LevelBase
         if (rolePoint > teammatePoint)
         {
             // Runs at 2.5s, after the dice settle at 1.9s.
-            sequence.InsertCallback(0f + 2.5f, () =>
+            sequence.InsertCallback(2.5f, () =>
             {
                 img_Equipment.DOFade(0, 1.2f);
                 img_Equipment.transform.DOLocalMove(new Vector3(-257, -190, 0), 1);
@@ -131,7 +131,7 @@ public class Level17 : LevelBase
 
         else
         {
-            sequence.InsertCallback(0f + 2.5f, () =>
+            sequence.InsertCallback(2.5f, () =>
             {
                 img_Equipment.DOFade(0, 1.2f);
                 img_Equipment.transform.DOLocalMove(new Vector3(20, -220, 0), 1);

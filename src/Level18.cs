@@ -58,7 +58,7 @@ public class Level18 : LevelBase
                     Success(1, 1, 4);
                 }
             }).
-            InsertCallback(0 + 4.5f, () =>
+            InsertCallback(4.5f, () =>
             {
                 if (!isGetRoleDice)
                 {

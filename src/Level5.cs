@@ -32,13 +32,13 @@ public class Level5 : LevelBase
     /// </summary>
     public Animator friend;
 
-    public UnityEngine.UI.Image img_GroundBG;
+    public Image img_GroundBG;
 
-    public UnityEngine.UI.Image img_TheFan;
+    public Image img_TheFan;
 
-    public UnityEngine.UI.Image img_Money;
+    public Image img_Money;
 
-    public UnityEngine.UI.Image img_Wind;
+    public Image img_Wind;
     #endregion
 
     #region 参数设置

@@ -97,7 +97,7 @@ public class Level8 : LevelBase
         {
             // Color takes 0–1 channels, so 255 is clamped when drawn, but the stored alpha stays
             // 255, and CloseWindow tests exactly that value.
-            img_Weapon.color = img_Weapon.color = new Color(255, 255, 255, 255);        //武器图标透明度归零
+            img_Weapon.color = new Color(255, 255, 255, 255);        //武器图标透明度归零
         }
         // Shows the potion again on reopening once it has been set, since CloseWindow hid it.
         if (isSetPotion)                                     //如果玩家装备药水
@@ -126,7 +126,7 @@ public class Level8 : LevelBase
         // as 1 would not be reset here.
         if (img_Weapon.color.a == 255)                      //还原武器图标透明度
         {
-            img_Weapon.color = img_Weapon.color = new Color(255, 255, 255, 0);
+            img_Weapon.color = new Color(255, 255, 255, 0);
         }
         if (img_Potion.color.a == 255)                   //还原药水图标透明度
         {
@@ -196,7 +196,7 @@ public class Level8 : LevelBase
             m_WindowBag.DeleteItem("L8Potion");     //在背包中删除破损药水
             img_Potion.color = new Color(255, 255, 255, 255);      //药水图标透明度归一
             // Stops the potion being set a second time and DeleteItem being called again.
-            img_PotionClick.GetComponent<Image>().raycastTarget = false;        //claick射线关闭
+            img_PotionClick.raycastTarget = false;        //claick射线关闭
         }
     }
     public void SetWeapon()

@@ -287,11 +287,10 @@ public class Window_Bag : WindowBase
     {
         bagItem.m_Icon.enabled = false;
         var image = AddFloating(bagItem.m_Info);
-        var flt_RT = image.rectTransform;
         image.rectTransform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Lays the slots out now so the new slot's position is final before the icon tweens to it.
         LayoutRebuilder.ForceRebuildLayoutImmediate(m_ContentTrans);
-        flt_RT.DOMove(bagItem.transform.position, 0.5f).OnComplete(() =>
+        image.rectTransform.DOMove(bagItem.transform.position, 0.5f).OnComplete(() =>
         {
             bagItem.m_Icon.enabled = true;
             image.enabled = false;

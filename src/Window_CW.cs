@@ -100,9 +100,8 @@ public class Window_CW : WindowBase
             // fires at scale 0.
             Time.timeScale = 0;
             GameDataManager.SetSerializeData(AppConst.GameGlobalFile, AppConst.KeyAppraise, true.ToString());
-            var time = 1;
             Application.OpenURL(AppConst.LikeUrl);
-            CoroutineManager.Instance.DelayRealTime(time, yesCallback);
+            CoroutineManager.Instance.DelayRealTime(1, yesCallback);
         };
     }
 
