@@ -26,12 +26,12 @@ public class Window_Result:WindowBase
 
         m_WindowGame = WindowManager.Instance.GetWindow<Window_Game>(WindowName.Window_Game);
 
-        string[] textStr = new string[] { "301", "311", "300" };
+        LanguageID[] textIds = new LanguageID[] { LanguageID.GameFailed1, LanguageID.GameSuccess2, LanguageID.GameSuccess1 };
         
-        m_TextTweeners = new Sequence[textStr.Length];
-        for (int i=0;i < textStr.Length;i++)
+        m_TextTweeners = new Sequence[textIds.Length];
+        for (int i=0;i < textIds.Length;i++)
         {
-            m_TextTweeners[i] = CreateTxtSequence(LanguageManager.Instance.GetLanguage(textStr[i]));
+            m_TextTweeners[i] = CreateTxtSequence(LanguageManager.Instance.GetLanguage(textIds[i]));
         }
 
         // Each character clone is instantiated from m_SampleText, so it can only be destroyed
